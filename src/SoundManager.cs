@@ -53,6 +53,7 @@ public class SoundManager : MonoBehaviour
     void Awake() {
       if(instance == null) {
         instance = this;
+        PlayMusic(BGM);
       } else if(instance != this) {
         Destroy(gameObject);
       }

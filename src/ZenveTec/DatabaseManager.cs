@@ -61,6 +61,7 @@ namespace ZenveTec
 
                 //Read Database
                 appSettings = FirebaseDatabase.DefaultInstance.GetReference("app-settings");
+                appSettings.Child("global").ValueChanged += DatabaseManager_ValueChanged;
                 ProcessGlobalData(() =>
                 {
                     appSettings.Child(refID).GetValueAsync().ContinueWith(task =>

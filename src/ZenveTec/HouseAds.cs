@@ -135,12 +135,12 @@ namespace ZenveTec
 
         public void OnPointerClick(PointerEventData eventData  )
         {
-            // The store opens before the picture changes, but the click events are logged after
-            // UpdateImage, which may already have replaced data with another game.
+            // The store opens and the click is logged for the game shown, before UpdateImage picks
+            // the next one.
             Application.OpenURL(data.marketURL);
-            UpdateImage();
             JalmevanAPI.LogEvent("house_ads", "click", data.bundleID);
             Analytics.Log(data.bundleID, AnalyticsType.banner, AnalyticsImpression.click);
+            UpdateImage();
         }
     }
 
