@@ -62,7 +62,11 @@ namespace Example
             }
         }
 
-        static GameObject Find(string name) => Host.Find(name) ?? throw new ArgumentException("no active object " + name);
+        static GameObject Find(string name)
+        {
+            GameObject go = Host.Find(name);
+            return go != null && go.activeInHierarchy ? go : throw new ArgumentException("no active object " + name);
+        }
 
         static void Press(GameObject target)
         {

@@ -20,7 +20,7 @@ public class CollectionScene : MonoBehaviour
         for (int i = 1; i <= ItemManager.TotalItem; i++)
         {
             GameObject button = Instantiate(itemButtonPrefab);
-            button.name = "Item " + i;
+            button.name = "Item" + i;
             button.transform.SetParent(content);
             button.GetComponent<CollectionItemButton>().Set(i);
         }
