@@ -9,12 +9,7 @@ public static class Scenes
 {
     public static int SceneVisit;
     const float fadeTime = 0.5f;
-
-    // Saved progress is read once, when the first scene starts.
-    static Scenes()
-    {
-        Reg.Load();
-    }
+    static bool progressLoaded = false;
 
     static GameObject CreateCover(float alpha)
     {
@@ -34,6 +29,12 @@ public static class Scenes
 
     public static void FadeOut()
     {
+        // Saved progress is read once, when the first scene starts.
+        if (!progressLoaded)
+        {
+            progressLoaded = true;
+            Reg.Load();
+        }
         GameObject cover = CreateCover(1);
         LeanTween.alpha(cover, 0, fadeTime).setOnComplete(() => {
             Object.Destroy(cover);

@@ -45,13 +45,11 @@ public abstract class GameTest : IDisposable
         object[] items => items.Cast<int[]>().ToArray(),
     } : value;
 
-    /// <summary>As a new start of the program: objects gone, static fields back to their initial values,
-    /// and the saved progress read as the first scene does.</summary>
+    /// <summary>As a new start of the program: objects gone, static fields back to their initial values.</summary>
     protected static void Restart()
     {
         Host.Reset();
         foreach (var (field, value) in initial) field.SetValue(null, Copy(value));
-        Reg.Load();
     }
 
     /// <summary>Points the database setting at a copy of the sample database, changed by edit.</summary>
