@@ -30,7 +30,6 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
-        File.WriteAllText("/tmp/out-" + GetType().Name + ".txt", Output);
         Directory.Delete(folder, true);
     }
 

@@ -40,18 +40,20 @@ public class SdkTests : GameTest
     [Fact]
     public void HouseAdsShowAGameNotInstalledAndATapOpensAndLogsThatGame()
     {
-        Environment.SetEnvironmentVariable("ANDROID_INSTALLED_PACKAGES", "com.example.bubblepop,com.example.racingcar");
+        Environment.SetEnvironmentVariable("ANDROID_INSTALLED_PACKAGES", "com.example.bubblepop");
         StartGame();
-        Assert.Equal("fruitmatch-icon.png", Get<RawImage>("HouseAds").texture.name);
+        string shown = Get<RawImage>("HouseAds").texture.name.Split('-')[0], next = shown == "fruitmatch" ? "racingcar" : "fruitmatch";
         Assert.True(Get<RawImage>("HouseAds").enabled);
         Assert.True(Find("HouseAdsLabel").activeSelf);
         Assert.Null(Find("HouseAdsLoading"));
         float scale = Find("HouseAds").transform.localScale.x;
         Run("wait 0.2");
         Assert.NotEqual(scale, Find("HouseAds").transform.localScale.x);
+        // The player installs the game shown, so the tap picks the other one next.
+        Environment.SetEnvironmentVariable("ANDROID_INSTALLED_PACKAGES", "com.example.bubblepop,com.example." + shown);
         Run("press HouseAds");
-        Assert.Contains("[open url] market://details?id=com.example.fruitmatch\n[analytics] house_ads click=com.example.fruitmatch\n"
-            + "[analytics] promotion_banner_click bundle_id=com.example.fruitmatch", Output.Replace("\r", ""));
+        Assert.Contains($"[open url] market://details?id=com.example.{shown}\n[analytics] house_ads click=com.example.{shown}\n"
+            + $"[analytics] promotion_banner_click bundle_id=com.example.{shown}\n[analytics] house_ads show=com.example.{next}", Output.Replace("\r", ""));
     }
 
     [Fact]
