@@ -84,10 +84,9 @@ namespace Example
         {
             GameObject go = Host.Find(name);
             IEnumerable<object> targets = go == null ? new object[] { null } : go.GetComponents<Component>().Append<object>(go);
-            Type[] types = go == null ? new[] { typeof(Reg).Assembly.GetTypes().First(t => t.Name == name) } : null;
             foreach (object target in targets)
             {
-                Type type = target?.GetType() ?? types[0];
+                Type type = target?.GetType() ?? typeof(Reg).Assembly.GetTypes().First(t => t.Name == name);
                 foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(m => m.Name == method))
                 {
                     ParameterInfo[] ps = m.GetParameters();

@@ -92,7 +92,7 @@ public static class LeanTween
             catch (Exception e)
             {
                 tweens.Remove(tween);
-                Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
+                Host.Print(e);
             }
         }
     }
