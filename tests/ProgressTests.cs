@@ -83,7 +83,8 @@ public class ProgressTests : GameTest
     {
         ItemManager.unlockedItem[5] = 1;
         StartGame();
-        Run("load CollectionScene", "wait 0.5");
+        Run("load BallCrackingScene", "press CollectionButton", "wait 1");
+        Assert.Equal("CollectionScene", Scene);
         Assert.Equal(Color.black, Find("Item1").transform.GetChild(0).GetComponent<Image>().color);
         Assert.Equal(Color.white, Find("Item5").transform.GetChild(0).GetComponent<Image>().color);
         Run("press Item1");

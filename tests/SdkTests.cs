@@ -79,9 +79,10 @@ public class SdkTests : GameTest
     [Fact]
     public void TheMoreGamesButtonOpensThePublisherPageAndLogs()
     {
+        Database(root => root["app-settings"]["com-example-clawmachine"]["showMoreGamesAndroidURL"] = "https://play.example.com/store/apps/dev?id=claw-publisher");
         StartGame();
         Run("press MoreGamesButton");
-        Assert.Contains("[analytics] click_more_games_button\n[open url] https://play.example.com/store/apps/dev?id=sample-publisher", Output.Replace("\r", ""));
+        Assert.Contains("[analytics] click_more_games_button\n[open url] https://play.example.com/store/apps/dev?id=claw-publisher", Output.Replace("\r", ""));
     }
 
     [Fact]

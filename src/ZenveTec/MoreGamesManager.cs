@@ -10,7 +10,7 @@ namespace ZenveTec
     {
         public static MoreGamesManager Instance { get; private set; }
         public static bool enabledOnServer;
-        private string publisherURL;
+        private EasyConfigFile config;
 
         public bool IsEnabled
         {
@@ -25,10 +25,7 @@ namespace ZenveTec
 
         public void ApplyConfig(EasyConfigFile config)
         {
-            publisherURL = config.androidPublisherURL;
-            #if UNITY_IOS
-            publisherURL = config.iosPublisherURL;
-            #endif
+            this.config = config;
         }
 
         public void SyncActiveState(GameObject target)
@@ -38,6 +35,11 @@ namespace ZenveTec
 
         public void Show()
         {
+            // Read when opened, so this app's own settings, applied after the global ones, win.
+            string publisherURL = config.androidPublisherURL;
+            #if UNITY_IOS
+            publisherURL = config.iosPublisherURL;
+            #endif
             Application.OpenURL(publisherURL);
         }
     }
