@@ -1,4 +1,5 @@
 using Firebase.Database;
+using Firebase.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,7 +51,7 @@ namespace ZenveTec
 
         public static void Load(Action onLoaded)
         {
-            FirebaseDatabase.DefaultInstance.GetReference("more-games").GetValueAsync().ContinueWith(task =>
+            FirebaseDatabase.DefaultInstance.GetReference("more-games").GetValueAsync().ContinueWithOnMainThread(task =>
             {
                 if (task.IsFaulted)
                 {

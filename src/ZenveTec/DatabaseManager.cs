@@ -1,4 +1,5 @@
 using Firebase.Database;
+using Firebase.Extensions;
 using System.Linq;
 using UnityEngine;
 using System;
@@ -64,7 +65,7 @@ namespace ZenveTec
                 appSettings.Child("global").ValueChanged += DatabaseManager_ValueChanged;
                 ProcessGlobalData(() =>
                 {
-                    appSettings.Child(refID).GetValueAsync().ContinueWith(task =>
+                    appSettings.Child(refID).GetValueAsync().ContinueWithOnMainThread(task =>
                     {
                         if (task.IsFaulted)
                         {
@@ -90,6 +91,12 @@ namespace ZenveTec
                         }
                     });
                 });
+            }
+            else
+            {
+                timeOutHandler.Destroy();
+                isCompleteLoading = true;
+                ToNextScene();
             }
         }
 
@@ -125,7 +132,7 @@ namespace ZenveTec
 
         private void ProcessGlobalData(Action onComplete)
         {
-            appSettings.Child("global").GetValueAsync().ContinueWith(task =>
+            appSettings.Child("global").GetValueAsync().ContinueWithOnMainThread(task =>
             {
                 if (task.IsFaulted)
                 {
@@ -148,10 +155,10 @@ namespace ZenveTec
             Config.appLovinSdkKey = (string)snapshot.Child("appLovinSdkKey").GetValue(false);
             Config.androidPublisherURL = (string)snapshot.Child("showMoreGamesAndroidURL").GetValue(false);
             Config.iosPublisherURL = (string)snapshot.Child("showMoreGamesIOSURL").GetValue(false);
-            Config.replaceInterstitialAdWithBanner = (bool)snapshot.Child("replaceInterstitialAdWithBanner").GetValue(false);
+            Config.replaceInterstitialAdWithBanner = GetValueIfExists(snapshot, "replaceInterstitialAdWithBanner", Config.replaceInterstitialAdWithBanner);
             Config.hzPublisherID = (string)snapshot.Child("hzPublisherID").GetValue(false);
 
-            MoreGamesManager.enabledOnServer = (bool)snapshot.Child("enableMoreGames").GetValue(false);
+            MoreGamesManager.enabledOnServer = GetValueIfExists(snapshot, "enableMoreGames", MoreGamesManager.enabledOnServer);
             if (MoreGamesManager.Instance != null)
             {
                 MoreGamesManager.Instance.ApplyConfig(Config);

@@ -97,3 +97,12 @@ namespace Firebase.Database
         public string Message { get; internal set; }
     }
 }
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        /// <summary>Runs the continuation on the frame loop, Unity's main thread, where engine calls are allowed.</summary>
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation) => task.ContinueWith(continuation, Host.scheduler);
+    }
+}
