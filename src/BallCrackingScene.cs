@@ -49,8 +49,7 @@ public class BallCrackingScene : MonoBehaviour {
 
     void GetEggColor()
     {
-        var num = Reg.currentBall;
-        ball.ChangeSprite(Resources.Load<Sprite>("Sprites/Eggs/" + num));
+        ball.ChangeSprite(Resources.Load<Sprite>("Sprites/Eggs/" + Reg.currentBall));
     }
 
     int step = 0;

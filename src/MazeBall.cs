@@ -55,18 +55,18 @@ public class MazeBall : MonoBehaviour
             int plusPoint = 20;
             if(col.tag == "SpecialHole") {
               plusPoint = 100;
-              GameObject specialFX = Instantiate(Resources.Load<GameObject>("Prefabs/FX/SpecialHoleFX")) as GameObject;
+              GameObject specialFX = Instantiate(Resources.Load<GameObject>("Prefabs/FX/SpecialHoleFX"));
               specialFX.transform.position = col.transform.position;
               SoundManager.PlaySFX(SoundManager.instance.longStar);   
             }
             
-            GameObject fx = Instantiate(Resources.Load<GameObject>("Prefabs/FX/HoleFX")) as GameObject;
+            GameObject fx = Instantiate(Resources.Load<GameObject>("Prefabs/FX/HoleFX"));
             fx.transform.position = col.transform.position;
             SoundManager.PlaySFX(SoundManager.instance.whip);   
             SoundManager.PlaySFX(SoundManager.instance.shortStar);
 
 
-            GameObject flyingPoint = Instantiate(MazeScene.instance.flyingTextPrefabs) as GameObject;
+            GameObject flyingPoint = Instantiate(MazeScene.instance.flyingTextPrefabs);
             flyingPoint.GetComponent<FlyingText>().Set(plusPoint, col.transform.position);
 
             LeanTween.alpha(gameObject, 0, 0.75f).setOnComplete(()=>{
